@@ -136,7 +136,7 @@ public class CarenBehaviour : MonoBehaviour {
                             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 90;
                             transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
                         } else if (other.tag == "PlayerCollider") {
-                            if (other.GetComponentInParent<PlayerBehaviour>().currentlyIn == PlayerBehaviour.AreaType.outside) {
+                            if (other.GetComponentInParent<PlayerBehaviour>().currentlyIn == PlayerBehaviour.AreaType.safeZone) {
                                 if (gameController.Hunger) {
                                     //eaten by the player - respawn elsewhere
                                     gameController.AudioManager.PlayEnemyEatenSound();

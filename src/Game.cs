@@ -383,7 +383,7 @@ public class Game : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("StageTotalDeaths" + i) > PlayerPrefs.GetInt("HighestDeathFigure"))
             {
-                PlayerPrefs.SetInt("HighestDeathFigure", PlayerPrefs.GetInt("StageTotalDeaths" + currentLevel) + 1);
+                PlayerPrefs.SetInt("HighestDeathFigure", PlayerPrefs.GetInt("StageTotalDeaths" + currentLevel));
                 PlayerPrefs.SetInt("StageHighestDeath", currentLevel);
             }
         }

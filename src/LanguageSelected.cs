@@ -53,6 +53,9 @@ public class LanguageSelected : MonoBehaviour
 	}
 
 	void AllTranslations(){
+		// End screen messages, English for every language
+		EndScreenMessages (new string[] { "Well done!", "Great job!", "Stage cleared!", "Nice work!", "You rule the grid!", "Brilliant!", "Keep it up!", "Superb!", "On to the next one!" },
+			new string[] { "So close!", "Try again!", "Don't give up!", "Almost there!", "Unlucky!", "Give it another go!", "You'll get it next time!", "Keep trying!", "Watch out for the enemies!", "Better luck next time!", "Not this time!", "One more try!" });
 		switch (PlayerPrefs.GetString ("SelectedLanguage")) {
 		case "English":
 			//HomeScreen
@@ -384,6 +387,16 @@ public class LanguageSelected : MonoBehaviour
 	{
 		PlayerPrefs.SetString ("RateUsTitle", rateUsTitle);
 		PlayerPrefs.SetString ("RateUsMain", rateUsBody);
+	}
+
+	private void EndScreenMessages(string[] complete, string[] failed)
+	{
+		for (int i = 0; i < complete.Length; i++) {
+			PlayerPrefs.SetString ("Complete" + (char)('A' + i), complete [i]);
+		}
+		for (int i = 0; i < failed.Length; i++) {
+			PlayerPrefs.SetString ("Failed" + (char)('A' + i), failed [i]);
+		}
 	}
 
 	private void WatchAdForLivesText(string next, string death)

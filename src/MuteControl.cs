@@ -48,6 +48,8 @@ public class MuteControl : MonoBehaviour
 			_muteImageHolder.sprite = unmute;                      // Set the Image to Unmute
 			PlayerPrefs.SetInt ("Mute", 0);                        // Set the playerpref to Unmute
 		}
+
+		GameObject.Find ("AudioManager").GetComponent<AudioManager>().Mute (PlayerPrefs.GetInt ("Mute") == 1);
 	}
 	#endregion
 }

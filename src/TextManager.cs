@@ -21,11 +21,16 @@ public class TextManager : MonoBehaviour
 
 	void Start()
 	{
+		StartCoroutine (BeginText ());
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
+		if(changeText)
+		{
+			StartCoroutine (ChangeText ());
+		}
 	}
 
 	/*Poor function naming on my part but this function waits until it is told to change the text*/

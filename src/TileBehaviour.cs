@@ -132,7 +132,7 @@ public class TileBehaviour : MonoBehaviour {
         _spriteRenderer.sprite = newSprite;
     }
 
-    public void MarkAsFilled(Sprite newSprite, bool borderTile)
+    public void MarkAsFilled(Sprite newSprite, bool borderTile = false)
     {
         if(currentState != FilledState.filled)
         {

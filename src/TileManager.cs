@@ -56,7 +56,7 @@ public class TileManager : MonoBehaviour
 
 				if(w == 0 || h == 0 || w == levelWidth - 1 || h == levelHeight - 1)
 				{
-					tiles[w, h].MarkAsFilled(tileSprites[FILLED_SPRITE], border: true);
+					tiles[w, h].MarkAsFilled(tileSprites[FILLED_SPRITE], borderTile: true);
 				}
 				else
 				{
