@@ -156,6 +156,8 @@ public class Driver
         StringBuilder print = new StringBuilder();
         print.Append("== ").Append(Application.loadedLevelName).Append(" ==\n");
         List<string> buttons = new List<string>();
+        SortedSet<string> fonts = new SortedSet<string>();
+        List<string> large = new List<string>();
         foreach (GameObject go in Host.SceneObjects.ToList())
         {
             if (!Visible(go))
@@ -166,6 +168,14 @@ public class Driver
             if (text != null && text.enabled)
             {
                 print.Append(go.name).Append(": ").Append((text.text ?? string.Empty).Replace("\n", "\\n")).Append('\n');
+                if (text.font != null)
+                {
+                    fonts.Add(text.font.name);
+                }
+                if (go.transform.localScale.x > 1f)
+                {
+                    large.Add(go.name);
+                }
             }
             Button button = go.GetComponent<Button>();
             if (button != null && button.enabled)
@@ -177,6 +187,14 @@ public class Driver
         if (buttons.Count > 0)
         {
             print.Append("buttons: ").Append(string.Join("  ", buttons)).Append('\n');
+        }
+        if (large.Count > 0)
+        {
+            print.Append("large: ").Append(string.Join("  ", large)).Append('\n');
+        }
+        if (fonts.Count > 0)
+        {
+            print.Append("fonts: ").Append(string.Join("  ", fonts)).Append('\n');
         }
         Grid(print);
         if (Host.GuiLabels.Count > 0)

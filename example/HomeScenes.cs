@@ -14,7 +14,7 @@ public static class HomeScenes
         "English", "French", "German", "Spanish", "Spanish (Latin)", "Portuguese", "Russian", "Chinese (Simple)", "Chinese (Trad)", "Arabic"
     };
 
-    // Distance between two language names in Settings' language strip; LanguageSelected picks the one within 120 of its centre.
+    // Distance between two language names in Settings' language strip.
     private const float LanguageSpacing = 300f;
 
     public static void BuildHome()
