@@ -245,7 +245,12 @@ public class Driver
         foreach (SpriteRenderer renderer in sprites.OrderBy(r => r.gameObject.tag == "Tile" ? 0 : 1))
         {
             Vector3 position = renderer.transform.position;
-            cells[(Cell(position.x), Cell(position.y))] = renderer.sprite.name[0];
+            (int, int) cell = (Cell(position.x), Cell(position.y));
+            // Where there is a board, what waits off it (a hidden enemy) is not drawn.
+            if (renderer.gameObject.tag == "Tile" || !sprites.Any(r => r.gameObject.tag == "Tile") || cells.ContainsKey(cell))
+            {
+                cells[cell] = renderer.sprite.name[0];
+            }
         }
         int left = cells.Keys.Min(c => c.Item1);
         int right = cells.Keys.Max(c => c.Item1);

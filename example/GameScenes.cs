@@ -215,7 +215,6 @@ public static class GameScenes
         Label(Build.Button("ResumeButton", pause, instructions.PauseButton).gameObject, "Resume");
         Label(Build.Button("PauseRestartButton", pause, instructions.RestartButton).gameObject, "Restart");
         Label(Build.Button("PauseMainMenuButton", pause, instructions.MainMenuButton).gameObject, "Menu");
-        Label(Build.Button("SkipTutorialButton", pause, buttonManager.NextLevelButton).gameObject, "Skip");
         buttonManager.pauseMenu = Build.Add<CanvasGroup>(pause);
         instructions.pausePopUp = pause;
 
@@ -225,6 +224,7 @@ public static class GameScenes
         instructions.replayInstructionsText = Label(Build.Button("ReplayButton", over, instructions.ReplayTutorial).gameObject, "");
         instructions.dontShowAgainText = Label(Build.Button("DontShowAgainButton", over, instructions.DontShowAgain).gameObject, "");
         Label(Build.Button("PlayButton", over, instructions.PlayGame).gameObject, "Play");
+        Label(Build.Button("NextLevelButton", over, buttonManager.NextLevelButton).gameObject, "Next");
         instructions.instructionsOverPopUp = over;
 
         TranslateInstructionScene translate = Build.Add<TranslateInstructionScene>(board.controller);
@@ -375,15 +375,13 @@ public static class GameScenes
         return board;
     }
 
-    // An enemy: sprite, circle of radius 0.29, rigidbody, tag "Enemy".
+    // An enemy: sprite, circle of radius 0.29, rigidbody without gravity (enemies collide with each other), tag "Enemy".
     private static GameObject Enemy<T>(string name, string sprite, bool active) where T : Component
     {
         GameObject enemy = Build.Prefab(name, "Enemy");
         Build.Add<SpriteRenderer>(enemy).sprite = Build.Sprite(sprite);
         Build.Add<CircleCollider2D>(enemy).radius = 0.29f;
-        Rigidbody2D body = Build.Add<Rigidbody2D>(enemy);
-        body.isKinematic = true;
-        body.gravityScale = 0;
+        Build.Add<Rigidbody2D>(enemy).gravityScale = 0;
         Build.Add<T>(enemy);
         enemy.SetActive(active);
         return enemy;

@@ -83,7 +83,7 @@ public class LevelListGenerator : MonoBehaviour
 	void SetBlock(int level)
 	{
 		Image block = blocks[level - 1];
-		Text label = block.GetComponentInChildren<Text>();
+		Text label = block.GetComponentsInChildren<Text>(true)[0];
 
 		if (level % checkpointFrequency == 0)
 		{

@@ -49,11 +49,11 @@ namespace UnityEngine
             _clips.Add((state, events.OrderBy(e => e.time).ToArray()));
         }
 
-        // Restarts the state's clock; an unknown state does nothing.
+        // Starts the state's clock; the state already playing goes on, an unknown state does nothing.
         public void Play(string stateName)
         {
             int index = _clips.FindIndex(c => c.state == stateName);
-            if (index >= 0)
+            if (index >= 0 && _playing != _clips[index].events)
             {
                 _playing = _clips[index].events;
                 _clock = 0;

@@ -169,8 +169,8 @@ namespace UnityEngine
                     Guard(entry.action);
                 }
             }
-            Physics2D.Simulate();
             StartNewBehaviours();
+            Physics2D.Simulate();
             SendToAll("Update");
             Coroutine.StepAll();
             MonoBehaviour.StepInvokes();
