@@ -67,6 +67,7 @@ public static class GameScenes
         Build.Set(screen, "_removeAdsButtonFail", removeAdsTwo);
         GameObject goToCheckpoint = Build.Obj("GoToCheckpoint", success, null, false);
         screen.goToCheckpointText = Build.Text("GoToCheckpointText", goToCheckpoint);
+        Build.Add<EndScreenMsg>(Build.Text("WinMessage", success).gameObject);
         screen.stageFinishedPopUp = success;
 
         // "Failed": no life left.

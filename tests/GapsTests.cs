@@ -50,4 +50,35 @@ public class GapsTests : TestBase
             File.Delete(Host.PrefsPath);
         }
     }
+
+    private Game PlayLevelOne()
+    {
+        PlayerPrefs.SetInt("SkipInstructions", 1);
+        Do("key Space", "wait 0.5", "click NewGameButton", "wait 0.5");
+        return Find("GameController").GetComponent<Game>();
+    }
+
+    [Fact]
+    public void Deaths_TheStageWithMostDeathsIsTheHardest()
+    {
+        Game game = PlayLevelOne();
+        game.KillPlayer();
+        Do("wait 3");
+        game.currentLevel = 2;
+        game.KillPlayer();
+        Do("wait 3");
+        game.KillPlayer();
+        Do("wait 3");
+        Assert.Equal(2, PlayerPrefs.GetInt("StageHighestDeath"));
+        Assert.Equal(2, PlayerPrefs.GetInt("HighestDeathFigure"));
+    }
+
+    [Fact]
+    public void EndScreens_ShowAnEndMessage()
+    {
+        Game game = PlayLevelOne();
+        game.numberOfFilledTiles = 160;
+        Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
+        Assert.Matches("\nWinMessage: [^\n]+\n", Show());
+    }
 }
