@@ -165,7 +165,7 @@ public class Driver
                 continue;
             }
             Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled)
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
             {
                 print.Append(go.name).Append(": ").Append((text.text ?? string.Empty).Replace("\n", "\\n")).Append('\n');
                 if (text.font != null)
