@@ -332,8 +332,7 @@ public static class GameScenes
 
         // The HUD.
         board.canvas = Build.Obj("Canvas");
-        board.loader = Build.Obj("Loader", board.canvas, null, false);
-        Build.Add<Image>(board.loader).sprite = Build.Sprite("_Loader");
+        board.loader = Build.Loader(board.canvas);
         Game game = Build.Add<Game>(board.controller);
         game.colors = LevelColors();
         game.loader = board.loader;

@@ -31,8 +31,14 @@ public static class Program
                     prefs = Path.GetFullPath(value);
                     i++;
                     break;
+                // The ad stand-ins' "no ad to show" settings: AdMob, Chartboost or both have no fill.
+                case "--no-ads" when value == "admob" || value == "chartboost" || value == "all":
+                    UM_AdManager.NoAdToShow |= value != "chartboost";
+                    ChartboostSDK.Chartboost.NoAdToShow |= value != "admob";
+                    i++;
+                    break;
                 default:
-                    Console.Error.WriteLine("usage: dotnet run --project example [--seed N] [--screen WxH] [--prefs FILE] < commands");
+                    Console.Error.WriteLine("usage: dotnet run --project example [--seed N] [--screen WxH] [--prefs FILE] [--no-ads admob|chartboost|all] < commands");
                     return 2;
             }
         }

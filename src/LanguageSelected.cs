@@ -38,8 +38,8 @@ public class LanguageSelected : MonoBehaviour
 			}
 		}
 
-		AllTranslations ();
 		DetermineLinkOut ();
+		AllTranslations ();
 	}
 
 	private void DetermineLinkOut()

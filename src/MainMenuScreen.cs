@@ -25,6 +25,13 @@ public class MainMenuScreen : MonoBehaviour
 		inAppManager.checkPointButton = continueButton;
 		inAppManager.checkPointText = continueText;
 
+		//Paying Players Have Nothing Left To Buy
+		if(PlayerPrefs.GetInt ("PaidFor") == 42)
+		{
+			removeAdsButton.interactable = false;
+			removeAdsText.color = new Color32 (255, 255, 255, 128);
+		}
+
 		//Continue Is Only For Paying Players With A Checkpoint
 		if(PlayerPrefs.GetInt ("PaidFor") == 42 && PlayerPrefs.GetInt ("CurrentCheckpoint") > 0)
 		{

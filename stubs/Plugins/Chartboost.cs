@@ -8,8 +8,13 @@ namespace ChartboostSDK
     // A MonoBehaviour as in the SDK, so the engine's domain-reload reset clears its events and setting.
     public class Chartboost : MonoBehaviour
     {
-        // Stand-in setting: true turns every load (cache or uncached show) into didFailToLoadInterstitial.
+        // Stand-in setting: true turns every load into didFailToLoadInterstitial. An uncached show
+        // fails on the next frame; a cache request, which waits on the network, fails only at the
+        // request's time-out, as on a network that never answers.
         public static bool NoAdToShow;
+
+        // The cache request's time-out: 10 s of frames (not game time), as WWW's requests.
+        private const int RequestTimeoutFrames = 600;
 
         public static event Action<CBLocation> didCacheInterstitial;
         public static event Action<CBLocation> didDisplayInterstitial;
@@ -21,7 +26,7 @@ namespace ChartboostSDK
         {
             if (NoAdToShow)
             {
-                Host.Later(() => didFailToLoadInterstitial?.Invoke(location, CBImpressionError.NoAdFound));
+                Host.Later(() => didFailToLoadInterstitial?.Invoke(location, CBImpressionError.NoAdFound), RequestTimeoutFrames);
             }
             else
             {

@@ -154,9 +154,10 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
 
 public static class UM_ShareUtility
 {
+    // One line, line breaks written as \n (as the screen print writes texts).
     public static void ShareMedia(string caption, string message, Texture2D image)
     {
         string picture = image == null ? "no image" : "image " + image.width + "x" + image.height;
-        Host.Out.WriteLine("Share: " + caption + ": " + message + " (" + picture + ")");
+        Host.Out.WriteLine("Share: " + caption + ": " + message.Replace("\n", "\\n") + " (" + picture + ")");
     }
 }
