@@ -5,29 +5,6 @@ using Xunit;
 // The jobs of the InGame and Instructions scenes, reached as the player reaches them: Home, Space, new game.
 public class GameTests : TestBase
 {
-    // Home, Space, MainMenu, new game; the tutorial skipped unless asked for. Level is a setup shortcut.
-    private Game Play(int level = 1, bool tutorial = false)
-    {
-        if (!tutorial)
-        {
-            PlayerPrefs.SetInt("SkipInstructions", 1);
-        }
-        Get<InstantiateTag>("InstantiateTag").startingLevel = level;
-        Do("key Space", "wait 0.5", "click NewGameButton", "wait 0.5");
-        return Get<Game>("GameController");
-    }
-
-    private static T Get<T>(string name) where T : Component
-    {
-        GameObject go = GameObject.Find(name);
-        return go == null ? null : go.GetComponent<T>();
-    }
-
-    private static PlayerBehaviour Player
-    {
-        get { return Get<PlayerBehaviour>("Player(Clone)"); }
-    }
-
     // The board's rows in the print, top row first.
     private static string[] Board(string screen)
     {

@@ -8,21 +8,13 @@ using Xunit;
 // The game's own gaps found by following its jobs, seen through the scenes.
 public class GapsTests : TestBase
 {
-    private static GameObject Find(string name)
-    {
-        return Host.SceneObjects.First(go => go.name == name);
-    }
-
     [Fact]
     public void Settings_ChosenLanguageIsHighlightedGrowsChangesTextsAndFontsAndHolds()
     {
-        Host.PrefsPath = Path.Combine(Path.GetTempPath(), "GapsTests-" + Guid.NewGuid().ToString("N") + ".json");
+        Host.PrefsPath = TempPrefs();
         try
         {
-            Host.Reset();
-            Scenes.Register();
-            Host.LoadScene("Home");
-            Host.Step();
+            Restart();
             Do("key Space", "wait 0.5", "click SettingsButton", "wait 0.5");
             Assert.Contains("large: English", Show());
 
@@ -37,10 +29,7 @@ public class GapsTests : TestBase
             Do("click Arabic", "wait 1.5");
             Assert.Contains("fonts: WorldBold  WorldRegular", Show());
 
-            Host.Reset();
-            Scenes.Register();
-            Host.LoadScene("Home");
-            Host.Step();
+            Restart();
             Do("key Space", "wait 0.5", "click SettingsButton", "wait 0.5");
             Assert.Contains("large: Arabic", Show());
             Assert.Equal("Arabic", PlayerPrefs.GetString("SelectedLanguage"));
@@ -51,17 +40,10 @@ public class GapsTests : TestBase
         }
     }
 
-    private Game PlayLevelOne()
-    {
-        PlayerPrefs.SetInt("SkipInstructions", 1);
-        Do("key Space", "wait 0.5", "click NewGameButton", "wait 0.5");
-        return Find("GameController").GetComponent<Game>();
-    }
-
     [Fact]
     public void Deaths_TheStageWithMostDeathsIsTheHardest()
     {
-        Game game = PlayLevelOne();
+        Game game = Play();
         game.KillPlayer();
         Do("wait 3");
         game.currentLevel = 2;
@@ -76,7 +58,7 @@ public class GapsTests : TestBase
     [Fact]
     public void EndScreens_ShowAnEndMessage()
     {
-        Game game = PlayLevelOne();
+        Game game = Play();
         game.numberOfFilledTiles = 160;
         Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
         Assert.Matches("\nWinMessage: [^\n]+\n", Show());

@@ -9,24 +9,6 @@ using Xunit;
 // The jobs of the menu scenes (Home, MainMenu, Settings, MoreGames, MoreInfo), followed from the start.
 public class HomeTests : TestBase
 {
-    private static GameObject Find(string name)
-    {
-        return Host.SceneObjects.First(go => go.name == name);
-    }
-
-    // A new start of the game on the same saved data.
-    private static void Restart()
-    {
-        Host.Reset();
-        Scenes.Register();
-        Host.LoadScene("Home");
-    }
-
-    private static string TempPrefs()
-    {
-        return Path.Combine(Path.GetTempPath(), "HomeTests-" + Guid.NewGuid().ToString("N") + ".json");
-    }
-
     private void ToMainMenu()
     {
         Do("key Space", "wait 0.5");

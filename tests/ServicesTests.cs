@@ -45,29 +45,9 @@ public class ServicesTests : TestBase
         }
     }
 
-    private static T Get<T>(string name) where T : Component
-    {
-        GameObject go = GameObject.Find(name);
-        return go == null ? null : go.GetComponent<T>();
-    }
-
-    private static PlayerBehaviour Player
-    {
-        get { return Get<PlayerBehaviour>("Player(Clone)"); }
-    }
-
     private static bool LoaderShown
     {
         get { return GameObject.Find("Loader") != null; }
-    }
-
-    // From Home to a new game at level (a shortcut), the tutorial skipped.
-    private Game Play(int level)
-    {
-        PlayerPrefs.SetInt("SkipInstructions", 1);
-        Get<InstantiateTag>("InstantiateTag").startingLevel = level;
-        Do("key Space", "wait 0.5", "click NewGameButton", "wait 0.5");
-        return Get<Game>("GameController");
     }
 
     // Most of the board counted as claimed and the enemies on the board sent to its far corner

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,50 @@ public abstract class TestBase : IDisposable
     protected string Show()
     {
         return Driver.Screen();
+    }
+
+    // A scene object by name, shown or hidden.
+    protected static GameObject Find(string name)
+    {
+        return Host.SceneObjects.First(go => go.name == name);
+    }
+
+    // A component of an active object, as the scripts find it.
+    protected static T Get<T>(string name) where T : Component
+    {
+        GameObject go = GameObject.Find(name);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    protected static PlayerBehaviour Player
+    {
+        get { return Get<PlayerBehaviour>("Player(Clone)"); }
+    }
+
+    // A new start of the game on the same saved data.
+    protected static void Restart()
+    {
+        Host.Reset();
+        Scenes.Register();
+        Host.LoadScene("Home");
+        Host.Step();
+    }
+
+    protected static string TempPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N") + ".json");
+    }
+
+    // Home, Space, MainMenu, new game; the tutorial skipped unless asked for. Level is a setup shortcut.
+    protected Game Play(int level = 1, bool tutorial = false)
+    {
+        if (!tutorial)
+        {
+            PlayerPrefs.SetInt("SkipInstructions", 1);
+        }
+        Get<InstantiateTag>("InstantiateTag").startingLevel = level;
+        Do("key Space", "wait 0.5", "click NewGameButton", "wait 0.5");
+        return Get<Game>("GameController");
     }
 
     public void Dispose()
