@@ -104,13 +104,12 @@ namespace UnityEngine
 
     public struct Vector4
     {
-        public float x, y;
-        public float z;
-        public float w;
+        public float x, y, z, w;
 
         public Vector4(float x, float y, float z, float w)
         {
-            (this.x, this.y) = (x, y);
+            this.x = x;
+            this.y = y;
             this.z = z;
             this.w = w;
         }
@@ -120,13 +119,12 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y;
-        public float z;
-        public float w;
+        public float x, y, z, w;
 
         public Quaternion(float x, float y, float z, float w)
         {
-            (this.x, this.y) = (x, y);
+            this.x = x;
+            this.y = y;
             this.z = z;
             this.w = w;
         }
