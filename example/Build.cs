@@ -1,4 +1,5 @@
 // Factory helpers shared by the scene builders: what the Unity editor does when a scene or prefab is made by hand.
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -115,5 +116,20 @@ public static class Build
         camera.orthographicSize = orthographicSize;
         go.AddComponent<AspectRatioFixing>().targetAspect = 9f / 16f;
         return camera;
+    }
+
+    // Fonts are placeholders named after the game's: one for the languages in Latin script, others for the rest.
+    public static FontManager FontManager(List<Text> bold, List<Text> extraBold, List<Text> regular)
+    {
+        FontManager fontManager = Add<FontManager>(Obj("FontManager"));
+        fontManager.englishOnly = new Font("LatinBold");
+        fontManager.moreInfoEnglish = new Font("LatinMoreInfo");
+        fontManager.otherLangBold = new Font("WorldBold");
+        fontManager.otherLangExtraBold = new Font("WorldExtraBold");
+        fontManager.otherLangRegular = new Font("WorldRegular");
+        fontManager.bold = bold;
+        fontManager.extraBold = extraBold;
+        fontManager.regular = regular;
+        return fontManager;
     }
 }

@@ -40,7 +40,7 @@ public static class GameScenes
 
         // "Success": the stage is complete.
         GameObject success = Popup("Success", canvas);
-        Translated("SuccessTitle", success, "Complete");
+        Build.PrefText("SuccessTitle", success, "Complete");
         GameObject list = Build.Obj("LevelList", success);
         LevelListGenerator levelList = Build.Add<LevelListGenerator>(list);
         GameObject block = Build.Prefab("LevelBlock");
@@ -341,12 +341,12 @@ public static class GameScenes
         game.enemyManager = enemyManager;
         game.playerManager = playerManager;
         game.powerUpManager = powerUpManager;
-        Translated("LevelLabel", board.canvas, "LevelText");
+        Build.PrefText("LevelLabel", board.canvas, "LevelText");
         game.stageText = Build.Text("Level", board.canvas);
         Build.Text("LivesLabel", board.canvas, "Lives");
         game.livesTextParent = Build.Text("LivesShadow", board.canvas);
         game.livesText = Build.Text("Lives", game.livesTextParent.gameObject);
-        Translated("ScoreLabel", board.canvas, "Score");
+        Build.PrefText("ScoreLabel", board.canvas, "Score");
         game.scoreTextParent = Build.Text("ScoreShadow", board.canvas);
         game.scoreText = Build.Text("Score", game.scoreTextParent.gameObject);
         game.statusTextParent = Build.Text("StatusShadow", board.canvas);
@@ -356,15 +356,7 @@ public static class GameScenes
         playerManager.gameController = game;
         powerUpManager.gameController = game;
 
-        board.fontManager = Build.Add<FontManager>(Build.Obj("FontManager"));
-        board.fontManager.englishOnly = new Font("EnglishOnly");
-        board.fontManager.moreInfoEnglish = new Font("MoreInfoEnglish");
-        board.fontManager.otherLangBold = new Font("OtherLangBold");
-        board.fontManager.otherLangExtraBold = new Font("OtherLangExtraBold");
-        board.fontManager.otherLangRegular = new Font("OtherLangRegular");
-        board.fontManager.bold = new List<Text> { game.stageText, game.livesText, game.scoreText, game.statusText };
-        board.fontManager.extraBold = new List<Text>();
-        board.fontManager.regular = new List<Text>();
+        board.fontManager = Build.FontManager(new List<Text> { game.stageText, game.livesText, game.scoreText, game.statusText }, new List<Text>(), new List<Text>());
 
         board.game = game;
         board.tileManager = tileManager;
@@ -433,14 +425,6 @@ public static class GameScenes
             animator.AddClip(state, new ClipEvent(0f, "SetWaiting", 1), new ClipEvent(0.4f, "SetWaiting", 0));
         }
         return element;
-    }
-
-    // A text the game fills from the saved language's strings.
-    private static Text Translated(string name, GameObject parent, string key)
-    {
-        Text text = Build.Text(name, parent);
-        Build.Add<TextManager>(text.gameObject).playerPrefText = key;
-        return text;
     }
 
     // A button's caption.

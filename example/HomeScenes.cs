@@ -53,7 +53,7 @@ public static class HomeScenes
         Build.Button("QuitButton", quitPopUp, homeScreen.QuitGame);
         Build.Button("CancelButton", quitPopUp, homeScreen.CancelQuit);
 
-        FontManager fontManager = AddFontManager(new List<Text> { homeScreen.quitMessageText }, new List<Text> { tagLine }, new List<Text>());
+        FontManager fontManager = Build.FontManager(new List<Text> { homeScreen.quitMessageText }, new List<Text> { tagLine }, new List<Text>());
         Build.Set(languageSelected, "_fontManager", fontManager);
     }
 
@@ -161,7 +161,7 @@ public static class HomeScenes
             Build.Add<Button>(language).onClick.AddListener(languageSelected.SelectLanguage);
         }
 
-        FontManager fontManager = AddFontManager(
+        FontManager fontManager = Build.FontManager(
             new List<Text> { settings.showTutorialText, settings.restorePurchasesText, settings.muteText }, new List<Text>(), names);
         Build.Set(languageSelected, "_fontManager", fontManager);
     }
@@ -204,7 +204,7 @@ public static class HomeScenes
         screen.smallPrintText = Build.Text("SmallPrintText", canvas);
         Build.Button("BackButton", canvas, screen.BackButton);
 
-        AddFontManager(new List<Text> { screen.moreInfoText, screen.facebookText, screen.twitterText, screen.emailText, screen.wesiteText },
+        Build.FontManager(new List<Text> { screen.moreInfoText, screen.facebookText, screen.twitterText, screen.emailText, screen.wesiteText },
             new List<Text>(), new List<Text> { screen.smallPrintText });
     }
 
@@ -287,20 +287,5 @@ public static class HomeScenes
         languageSelected.languageOutline = new List<Outline>();
         languageSelected.settingsText = new List<TextManager>();
         return languageSelected;
-    }
-
-    // Fonts are placeholders named after the game's: one for the languages in Latin script, others for the rest.
-    private static FontManager AddFontManager(List<Text> bold, List<Text> extraBold, List<Text> regular)
-    {
-        FontManager fontManager = Build.Add<FontManager>(Build.Obj("FontManager"));
-        fontManager.englishOnly = new Font("LatinBold");
-        fontManager.moreInfoEnglish = new Font("LatinMoreInfo");
-        fontManager.otherLangBold = new Font("WorldBold");
-        fontManager.otherLangExtraBold = new Font("WorldExtraBold");
-        fontManager.otherLangRegular = new Font("WorldRegular");
-        fontManager.bold = bold;
-        fontManager.extraBold = extraBold;
-        fontManager.regular = regular;
-        return fontManager;
     }
 }
