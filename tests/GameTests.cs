@@ -27,12 +27,6 @@ public class GameTests : TestBase
         return screen.Substring(screen.LastIndexOf("sounds:")).TrimEnd() + " ";
     }
 
-    // From the corner: right, up, then left back to the border, closing a block in the corner.
-    private void DrawBlock()
-    {
-        Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
-    }
-
     // Puts an enemy where the player is, as if it ran into the player.
     private void Touch(string enemy)
     {

@@ -60,7 +60,7 @@ public class GapsTests : TestBase
     {
         Game game = Play();
         game.numberOfFilledTiles = 160;
-        Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
+        DrawBlock();
         Assert.Matches("\nWinMessage: [^\n]+\n", Show());
     }
 }

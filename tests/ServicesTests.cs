@@ -59,7 +59,7 @@ public class ServicesTests : TestBase
         {
             enemy.transform.position = game.tileManager.GetTilePositionAt(12, 18);
         }
-        Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
+        DrawBlock();
         Assert.Contains("\nSuccessTitle: Complete\n", Show());
     }
 

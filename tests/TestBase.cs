@@ -86,6 +86,12 @@ public abstract class TestBase : IDisposable
         return Get<Game>("GameController");
     }
 
+    // From the corner: right, up, then left back to the border, closing a block in the corner.
+    protected void DrawBlock()
+    {
+        Do("key RightArrow", "wait 0.3", "key UpArrow", "wait 0.3", "key LeftArrow", "wait 1");
+    }
+
     public void Dispose()
     {
         Host.Out = Console.Out;
