@@ -45,6 +45,7 @@ public static class GameScenes
         LevelListGenerator levelList = Build.Add<LevelListGenerator>(list);
         GameObject block = Build.Prefab("LevelBlock");
         Build.Add<Image>(block).sprite = Build.Sprite("_EmptyBlock");
+        Build.Add<Button>(block);
         Build.Text("Number", block);
         levelList.blockPrefab = block;
         levelList.emptyBlock = Build.Sprite("_EmptyBlock");
@@ -67,6 +68,10 @@ public static class GameScenes
         Build.Set(screen, "_removeAdsButtonFail", removeAdsTwo);
         GameObject goToCheckpoint = Build.Obj("GoToCheckpoint", success, null, false);
         screen.goToCheckpointText = Build.Text("GoToCheckpointText", goToCheckpoint);
+        Label(Build.Button("GoToCheckpointYesButton", goToCheckpoint, () => levelList.GoToCheckpoint(true)).gameObject, "Yes");
+        Label(Build.Button("GoToCheckpointNoButton", goToCheckpoint, () => levelList.GoToCheckpoint(false)).gameObject, "No");
+        levelList.goToCheckpointPopUp = goToCheckpoint;
+        levelList.loader = board.loader;
         Build.Add<EndScreenMsg>(Build.Text("WinMessage", success).gameObject);
         screen.stageFinishedPopUp = success;
 

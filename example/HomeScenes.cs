@@ -20,11 +20,7 @@ public static class HomeScenes
     public static void BuildHome()
     {
         Build.MenuCamera();
-
-        InstantiateTag instantiateTag = Build.Add<InstantiateTag>(Build.Obj("InstantiateTag"));
-        instantiateTag.audioManagerPrefab = AudioManagerPrefab();
-        instantiateTag.backButtonManagerPrefab = BackButtonManagerPrefab();
-        instantiateTag.startingLevel = 1;
+        AddInstantiateTag();
 
         Build.Add<ADFrequency>(Build.Obj("ADFrequency"));
         Build.Add<AdManager>(Build.Obj("AdManager")).chartBoostlocation = CBLocation.GameOver;
@@ -60,6 +56,8 @@ public static class HomeScenes
     public static void BuildMainMenu()
     {
         Build.MenuCamera();
+        // Home's copy: it destroys itself and, after a game, brings back the menu music.
+        AddInstantiateTag();
         GameObject canvas = Build.Obj("Canvas");
         GameObject menuCanvas = Build.Obj("MenuCanvas", canvas);
         GameObject extrasCanvas = Build.Obj("ExtrasCanvas", canvas, null, false);
@@ -137,8 +135,11 @@ public static class HomeScenes
         Build.Button("BackButton", canvas, settings.BackButton);
 
         // The language strip: a name per language, tagged "Language" for LanguageSelected, clicked to choose it.
-        GameObject strip = Build.Obj("Languages", canvas);
-        LanguageSelected languageSelected = AddLanguageSelected(Build.Obj("LanguageSelected", strip));
+        // A swipe scrolls it under LanguageSelected, which stays at the view's centre and grows the name there.
+        GameObject view = Build.Obj("LanguageScrollView", canvas);
+        LanguageSelected languageSelected = AddLanguageSelected(Build.Obj("LanguageSelected", view));
+        GameObject strip = Build.Obj("Languages", view);
+        Build.Add<ScrollRect>(view).content = Build.Add<RectTransform>(strip);
         List<Text> names = new List<Text>();
         for (int i = 0; i < Languages.Length; i++)
         {
@@ -206,6 +207,14 @@ public static class HomeScenes
 
         Build.FontManager(new List<Text> { screen.moreInfoText, screen.facebookText, screen.twitterText, screen.emailText, screen.wesiteText },
             new List<Text>(), new List<Text> { screen.smallPrintText });
+    }
+
+    private static void AddInstantiateTag()
+    {
+        InstantiateTag instantiateTag = Build.Add<InstantiateTag>(Build.Obj("InstantiateTag"));
+        instantiateTag.audioManagerPrefab = AudioManagerPrefab();
+        instantiateTag.backButtonManagerPrefab = BackButtonManagerPrefab();
+        instantiateTag.startingLevel = 1;
     }
 
     // The AudioManager prefab that InstantiateTag makes once: effects, music and sound sources, in that order.

@@ -202,6 +202,7 @@ public class Game : MonoBehaviour
         }
         else
         {
+            currentLevel = 1;
             levels = new Dictionary<string, int>[]
             {
                 instructionsLevel
@@ -350,11 +351,11 @@ public class Game : MonoBehaviour
 
     public void KillPlayer()
     {
-        PlayerPrefs.SetInt("PlayerDeathsTotal", PlayerPrefs.GetInt("PlayerDeathsTotal") + 1);
-        TotalDeathsForStage();
-
         if (!playerKilled)
         {
+            PlayerPrefs.SetInt("PlayerDeathsTotal", PlayerPrefs.GetInt("PlayerDeathsTotal") + 1);
+            TotalDeathsForStage();
+
             audioManager.PlayPlayerDeathSound(playerManager.GetPlayer().transform.position);
             _cameraShake.Shake(0.1f, 0.01f);
 

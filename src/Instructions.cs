@@ -125,7 +125,7 @@ public class Instructions : MonoBehaviour
 
 	public void PauseButton()
 	{
-		if (Time.timeScale > 0) 
+		if (!pausePopUp.activeSelf) 
 		{
 			Time.timeScale = 0;
 			pausePopUp.SetActive (true);

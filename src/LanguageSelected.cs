@@ -425,7 +425,7 @@ public class LanguageSelected : MonoBehaviour
 				text.transform.localScale = new Vector3 (1f, 1f, 1f);
 			}
 
-			if (text.gameObject.name == PlayerPrefs.GetString ("SelectedLanguage")) {
+			if (Math.Abs(text.transform.position.x - transform.position.x) < 120) {
 				selectedLevel = text.gameObject;
 			}
 		}

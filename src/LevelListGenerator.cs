@@ -1,7 +1,7 @@
 /*
  * The level list on the stage-complete popup: a block per level. Once Active, the blocks fill one
  * after another up to the current level; every CHECKPOINTFREQUENCY-th block is a checkpoint that
- * shows whether it is unlocked.
+ * shows whether it is unlocked. An unlocked checkpoint, clicked, asks whether to go to it.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +15,8 @@ public class LevelListGenerator : MonoBehaviour
 	public Sprite lockedCheckpoint;
 	public Sprite unlockedCheckpoint;
 	public float fillDelay;
+	public GameObject goToCheckpointPopUp;
+	public GameObject loader;
 
 	private Game gameController;
 	private AudioManager audioManager;
@@ -75,6 +77,8 @@ public class LevelListGenerator : MonoBehaviour
 			blocks[i] = Instantiate(blockPrefab.GetComponent<Image>());
 			blocks[i].transform.SetParent(transform);
 			blocks[i].name = "Block" + (i + 1);
+			int checkpoint = (i + 1) / checkpointFrequency;
+			blocks[i].GetComponent<Button>().onClick.AddListener(() => ClickedCheckpoint(checkpoint));
 		}
 
 		ResetBlocks();
@@ -89,10 +93,12 @@ public class LevelListGenerator : MonoBehaviour
 		{
 			bool unlocked = PlayerPrefs.GetInt("Checkpoint" + level / checkpointFrequency + "Unlocked") == 1;
 			block.sprite = unlocked ? unlockedCheckpoint : lockedCheckpoint;
+			block.GetComponent<Button>().enabled = unlocked;
 		}
 		else
 		{
 			block.sprite = level <= filledBlocks ? filledBlock : emptyBlock;
+			block.GetComponent<Button>().enabled = false;
 		}
 
 		label.text = level <= filledBlocks ? level.ToString() : string.Empty;
@@ -117,11 +123,12 @@ public class LevelListGenerator : MonoBehaviour
 		if (level % checkpointFrequency == 0 && level <= blocks.Length)
 		{
 			PlayerPrefs.SetInt("Checkpoint" + level / checkpointFrequency + "Unlocked", 1);
+			PlayerPrefs.SetInt("CurrentCheckpoint", Mathf.Max(PlayerPrefs.GetInt("CurrentCheckpoint"), level / checkpointFrequency));
 			SetBlock(level);
 		}
 	}
 
-	//For A Purchase Made Mid-Game: Unlock And Record The Checkpoints Up To The Current Level
+	//For A Purchase Made Mid-Game: Unlock The Checkpoints Up To The Current Level
 	public void UnlockPreviousCheckpoints()
 	{
 		CreateBlocks();
@@ -129,7 +136,28 @@ public class LevelListGenerator : MonoBehaviour
 		for (int level = checkpointFrequency; level <= gameController.currentLevel; level += checkpointFrequency)
 		{
 			UnlockCheckpointAt(level);
-			PlayerPrefs.SetInt("CurrentCheckpoint", level / checkpointFrequency);
+		}
+	}
+
+	//An Unlocked Checkpoint Block Clicked: Ask Whether To Go There
+	void ClickedCheckpoint(int checkpoint)
+	{
+		PlayerPrefs.SetInt("ClickedCheckPoint", checkpoint);
+		goToCheckpointPopUp.SetActive(true);
+	}
+
+	public void GoToCheckpoint(bool yes)
+	{
+		if (yes)
+		{
+			audioManager.PlayButtonClickSound();
+			GameObject.Find("InstantiateTag").GetComponent<InstantiateTag>().SetStartingLevel(false);
+			loader.SetActive(true);
+			Application.LoadLevelAsync("InGame");
+		}
+		else
+		{
+			goToCheckpointPopUp.SetActive(false);
 		}
 	}
 }

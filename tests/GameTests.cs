@@ -299,6 +299,9 @@ public class GameTests : TestBase
         Do("key Escape", "wait 0.5", "click PauseMainMenuButton", "wait 0.5");
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Contains("music: MenuMusic", Show());
+        Do("click NewGameButton", "wait 0.5");
+        Assert.Contains("music: InGameMusic", Show());
     }
 
     [Fact]
@@ -330,6 +333,14 @@ public class GameTests : TestBase
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("IntroMovieWatched"));
         Assert.Contains("\nInstructions1: Swipe Right\n", Show());
+        Vector3 start = Player.transform.position;
+        Do("swipe left", "swipe up", "wait 1");
+        Assert.Contains("\nInstructions1: Swipe Right\n", Show());
+        Assert.Equal(start, Player.transform.position);
+        Do("click PauseButton", "wait 0.5");
+        Assert.Contains("\nPauseTitle: Paused\n", Show());
+        Do("click ResumeButton", "wait 0.6");
+        Assert.DoesNotContain("PauseTitle", Show());
         Do("swipe right", "wait 1");
         Assert.Contains("\nInstructions1: Swipe Up\n", Show());
         Do("swipe up", "wait 1");

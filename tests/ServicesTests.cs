@@ -168,6 +168,7 @@ public class ServicesTests : TestBase
         Assert.Contains("  RemoveAdsTwoButton\n", success);
         Assert.False(LoaderShown);
         Assert.Equal("_LockedCheckpoint", Get<Image>("Block5").sprite.name);
+        Assert.DoesNotContain("Block5", success);
 
         Do("key Escape", "wait 0.5", "click RemoveAdsButton", "wait 0.2");
         string menu = Show();
@@ -183,26 +184,42 @@ public class ServicesTests : TestBase
     }
 
     [Fact]
-    public void PaidStore_PurchaseGreysTheButtonsUnlocksCheckpointsAndEnablesContinue()
+    public void PaidStore_PurchaseUnlocksCheckpointsForContinueAndTheirBlocksAndGreysTheButtons()
     {
         PaidStore store = new GameObject("PaidStore").AddComponent<PaidStore>();
         store.Init();
         SA_Singleton<UM_InAppPurchaseManager>.Instance = store;
-        Win(Play(6));
+        Win(Play(9));
         Do("click RemoveAdsTwoButton", "wait 0.2");
         Assert.Contains("RemoveAdsTwoButton[x]", Show());
         Assert.False(LoaderShown);
         Assert.Equal(42, PlayerPrefs.GetInt("PaidFor"));
         Assert.Equal(1, PlayerPrefs.GetInt("Checkpoint1Unlocked"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CurrentCheckpoint"));
-        Assert.Equal("_UnlockedCheckpoint", Get<Image>("Block5").sprite.name);
+        Assert.Equal(1, PlayerPrefs.GetInt("Checkpoint2Unlocked"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentCheckpoint"));
+        Assert.Equal("_UnlockedCheckpoint", Get<Image>("Block10").sprite.name);
 
-        Do("key Escape", "wait 0.5");
+        // An unlocked checkpoint's block asks whether to go there.
+        Do("click Block5");
+        Assert.Contains("\nGoToCheckpointText: Do you want to go to this checkpoint?\n", Show());
+        Do("click GoToCheckpointNoButton");
+        Assert.DoesNotContain("GoToCheckpointText", Show());
+        Do("click Block5", "click GoToCheckpointYesButton", "wait 0.5");
+        Assert.Equal(5, Get<Game>("GameController").currentLevel);
+
+        Do("key Escape", "key Escape", "wait 0.5");
         string menu = Show();
         Assert.Contains("  ContinueButton  ", menu);
         Assert.Contains("  RemoveAdsButton[x]  ", menu);
-        Do("key Space", "wait 0.5");
-        Assert.Equal(5, Get<Game>("GameController").currentLevel);
+        Do("click ContinueButton", "wait 0.5");
+        Assert.Equal(10, Get<Game>("GameController").currentLevel);
+
+        // The tutorial has one level, whatever the starting level.
+        Do("key Escape", "key Escape", "wait 0.5");
+        PlayerPrefs.SetInt("SkipInstructions", 0);
+        Do("click NewGameButton", "wait 0.5");
+        Assert.Equal("Instructions", Application.loadedLevelName);
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]

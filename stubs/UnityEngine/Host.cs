@@ -171,6 +171,7 @@ namespace UnityEngine
             }
             StartNewBehaviours();
             Physics2D.Simulate();
+            Live<UI.ScrollRect>().ForEach(s => s.Drag());
             SendToAll("Update");
             Coroutine.StepAll();
             MonoBehaviour.StepInvokes();

@@ -207,6 +207,7 @@ namespace UnityEngine
         public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0, 1);
+        public static int Max(int a, int b) => Math.Max(a, b);
 
         // Halves go to the even integer, as in Unity.
         public static int RoundToInt(float f) => (int)Math.Round(f);

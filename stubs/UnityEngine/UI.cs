@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI: Text, Image, Button (onClick), Outline, CanvasGroup and Font, which keep
-// their values for the screen print; UnityEvent; and the EventSystem's selected object, which the
-// host sets before it clicks a button. Nothing is laid out or drawn.
+// their values for the screen print; UnityEvent; ScrollRect's horizontal drag; and the EventSystem's
+// selected object, which the host sets before it clicks a button. Nothing is laid out or drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -83,6 +83,31 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    // Unity's scroll view, as far as a horizontal drag goes: the first touch, moving, moves the content
+    // along x by as much. No inertia, elasticity or bounds.
+    public class ScrollRect : MonoBehaviour
+    {
+        public RectTransform content;
+        private Vector2 _lastTouch;
+
+        internal override bool NeedsRectTransform => true;
+
+        // Run by the host each frame before Update, as the EventSystem sends drags.
+        internal void Drag()
+        {
+            if (Input.touchCount == 0)
+            {
+                return;
+            }
+            Touch touch = Input.GetTouch(0);
+            if (touch.phase == TouchPhase.Moved)
+            {
+                content.localPosition += new Vector3(touch.position.x - _lastTouch.x, 0f, 0f);
+            }
+            _lastTouch = touch.position;
+        }
     }
 
     // Unity's text outline effect; only its enabled state matters here.
