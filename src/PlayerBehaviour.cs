@@ -415,96 +415,96 @@ public class PlayerBehaviour : MonoBehaviour {
                     touchStartpoint = touchEndPoint;
                     touchEndPoint = touch.position;
 
-                    switch (tutorialStage)
-                    {
-                        case TutorialStage.None:
-                            Vector2 direction = GetDirectionBetween(touchEndPoint, touchStartpoint);
+                switch (tutorialStage)
+                {
+                    case TutorialStage.None:
+                        Vector2 direction = GetDirectionBetween(touchEndPoint, touchStartpoint);
 
-                            float angle = Mathf.Atan2(direction.y, direction.x);
-                            angle *= Mathf.Rad2Deg;
+                        float angle = Mathf.Atan2(direction.y, direction.x);
+                        angle *= Mathf.Rad2Deg;
 
-                            if (currentlyIn == AreaType.dangerZone)
+                        if (currentlyIn == AreaType.dangerZone)
+                        {
+                            if ((angle < 35 && angle >= 0) || (angle < 0 && angle >= -35))
                             {
-                                if ((angle < 35 && angle >= 0) || (angle < 0 && angle >= -35))
+                                if (currentDirection.x == 0)
                                 {
-                                    if (currentDirection.x == 0)
-                                    {
-                                        directions.Add(new Vector3(1, 0, 0));
-                                        Time.timeScale = 1;
-                                    }
-                                }
-                            }
-                            else if (currentlyIn == AreaType.safeZone)
-                            {
-                                if ((angle < 35 && angle >= 0) || (angle < 0 && angle >= -35))
-                                {
-                                    if (currentDirection.x == 0)
-                                    {
-                                        directions.Add(new Vector3(1, 0, 0));
-                                        Time.timeScale = 1;
-                                    }
-                                }
-                            }
-                            break;
-                        case TutorialStage.SwipeUp:
-                            Vector2 direction1 = GetDirectionBetween(touchEndPoint, touchStartpoint);
-
-                            float angle1 = Mathf.Atan2(direction1.y, direction1.x);
-                            angle1 *= Mathf.Rad2Deg;
-
-                            if (currentlyIn == AreaType.dangerZone)
-                            {
-                                if (angle1 > 55 && angle1 < 125 && currentDirection.y == 0)
-                                {
-                                    directions.Add(new Vector3(0, 1, 0));
+                                    directions.Add(new Vector3(1, 0, 0));
                                     Time.timeScale = 1;
                                 }
                             }
-                            else if (currentlyIn == AreaType.safeZone)
+                        }
+                        else if (currentlyIn == AreaType.safeZone)
+                        {
+                            if ((angle < 35 && angle >= 0) || (angle < 0 && angle >= -35))
                             {
-                                if (angle1 > 55 && angle1 < 125 && currentDirection.y != 1)
+                                if (currentDirection.x == 0)
                                 {
-                                    directions.Add(new Vector3(0, 1, 0));
+                                    directions.Add(new Vector3(1, 0, 0));
                                     Time.timeScale = 1;
                                 }
                             }
-                            break;
-                        case TutorialStage.SwipeLeft:
-                            Vector2 direction2 = GetDirectionBetween(touchEndPoint, touchStartpoint);
+                        }
+                        break;
+                    case TutorialStage.SwipeUp:
+                        Vector2 direction1 = GetDirectionBetween(touchEndPoint, touchStartpoint);
 
-                            float angle2 = Mathf.Atan2(direction2.y, direction2.x);
-                            angle2 *= Mathf.Rad2Deg;
+                        float angle1 = Mathf.Atan2(direction1.y, direction1.x);
+                        angle1 *= Mathf.Rad2Deg;
 
-                            if (currentlyIn == AreaType.dangerZone)
+                        if (currentlyIn == AreaType.dangerZone)
+                        {
+                            if (angle1 > 55 && angle1 < 125 && currentDirection.y == 0)
                             {
-                                if ((angle2 > 145 && angle2 <= 180) || (angle2 < -145 && angle2 >= -180))
-                                {
-                                    if (currentDirection.x == 0)
-                                    {
-                                        directions.Add(new Vector3(-1, 0, 0));
-                                        Time.timeScale = 1;
-                                    }
-                                }
+                                directions.Add(new Vector3(0, 1, 0));
+                                Time.timeScale = 1;
                             }
-                            else if (currentlyIn == AreaType.safeZone)
+                        }
+                        else if (currentlyIn == AreaType.safeZone)
+                        {
+                            if (angle1 > 55 && angle1 < 125 && currentDirection.y != 1)
                             {
-                                if (((angle2 > 145 && angle2 <= 180) || (angle2 < -145 && angle2 >= -180)) && currentDirection.x != -1)
+                                directions.Add(new Vector3(0, 1, 0));
+                                Time.timeScale = 1;
+                            }
+                        }
+                        break;
+                    case TutorialStage.SwipeLeft:
+                        Vector2 direction2 = GetDirectionBetween(touchEndPoint, touchStartpoint);
+
+                        float angle2 = Mathf.Atan2(direction2.y, direction2.x);
+                        angle2 *= Mathf.Rad2Deg;
+
+                        if (currentlyIn == AreaType.dangerZone)
+                        {
+                            if ((angle2 > 145 && angle2 <= 180) || (angle2 < -145 && angle2 >= -180))
+                            {
+                                if (currentDirection.x == 0)
                                 {
                                     directions.Add(new Vector3(-1, 0, 0));
                                     Time.timeScale = 1;
                                 }
                             }
-                            break;
-                        case TutorialStage.PopUps:
+                        }
+                        else if (currentlyIn == AreaType.safeZone)
+                        {
+                            if (((angle2 > 145 && angle2 <= 180) || (angle2 < -145 && angle2 >= -180)) && currentDirection.x != -1)
+                            {
+                                directions.Add(new Vector3(-1, 0, 0));
+                                Time.timeScale = 1;
+                            }
+                        }
+                        break;
+                    case TutorialStage.PopUps:
                    
-                            break;
-                        case TutorialStage.CompleteGame:
-                            _isInstructionLevel = false;
-                            Time.timeScale = 1;
-                            break;
-                        default:
-                            break;
-                    }
+                        break;
+                    case TutorialStage.CompleteGame:
+                        _isInstructionLevel = false;
+                        Time.timeScale = 1;
+                        break;
+                    default:
+                        break;
+                }
                 }
             }
         }
