@@ -1,5 +1,5 @@
 /*
- * Shake records the current pose and a starting intensity. Each frame, Update offsets the position
+ * Shake records the current pose, unless a shake is already running, and a starting intensity. Each frame, Update offsets the position
  * inside a sphere of that radius, jitters the raw rotation components, and then lowers the
  * intensity. When the intensity reaches zero or below, the recorded pose is restored once.
  */
@@ -42,8 +42,11 @@ public class CameraShake : MonoBehaviour
 
 	public void Shake( float intensity, float decay )
 	{
-		originPosition = thisTransform.position;
-		originRotation = thisTransform.rotation;
+		if( shaking == false )
+		{
+			originPosition = thisTransform.position;
+			originRotation = thisTransform.rotation;
+		}
 		shakeIntensity = intensity;
 		shakeDecay = decay;
 		shaking = true;

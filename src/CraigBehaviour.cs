@@ -191,6 +191,7 @@ public class CraigBehaviour : MonoBehaviour {
                     //hit exactly center
                     hitSides = true;
                     hitTopBottom = true;
+                    newVelocity = -direction;
                     gameController.AudioManager.PlayBounceOffWallSoundAndEffect(transform.position);
                 }
                 direction = newVelocity;

@@ -81,7 +81,11 @@ public class EnemyManager : MonoBehaviour {
 			if (frozenTimer >= frozenLength) {
 				frozen = false;
 				frozenTimer = 0f;
-				ResetSpeed();
+				if (slowedDown) {
+					SlowDown();
+				} else {
+					ResetSpeed();
+				}
 			}
 		}
 		if (slowedDown) {

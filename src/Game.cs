@@ -384,8 +384,8 @@ public class Game : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("StageTotalDeaths" + i) > PlayerPrefs.GetInt("HighestDeathFigure"))
             {
-                PlayerPrefs.SetInt("HighestDeathFigure", PlayerPrefs.GetInt("StageTotalDeaths" + currentLevel));
-                PlayerPrefs.SetInt("StageHighestDeath", currentLevel);
+                PlayerPrefs.SetInt("HighestDeathFigure", PlayerPrefs.GetInt("StageTotalDeaths" + i));
+                PlayerPrefs.SetInt("StageHighestDeath", i);
             }
         }
     }

@@ -81,7 +81,10 @@ public class MoreGames : MonoBehaviour
                 CreateButton(gameItem, i);
                 StartCoroutine(DownloadImg(gameItem));
             }
-            CenterImages();
+            if (_buttonList.Count > 0)
+            {
+                CenterImages();
+            }
         }
         _jsonDownloaded = true;
     }

@@ -80,7 +80,7 @@ public class PlayerBehaviour : MonoBehaviour {
         _playerCollider = GameObject.Find("Collider").GetComponent<Collider2D>();
 
         thisTransform = transform;
-        directions = new List<Vector3>(MAX_DIRECTIONS);
+        directions = new List<Vector3>(MAX_DIRECTIONS) { new Vector3(0, 0, 0) };
         currentDirection = new Vector3(0, 0, 0);
 
         spawnEffect = GameObject.Find("PlayerSpawnEffect").GetComponent<ParticleSystem>();
@@ -699,7 +699,7 @@ public class PlayerBehaviour : MonoBehaviour {
     public void ReSpawn(bool won)
     {
         thisTransform.position = new Vector3(0,0,0);
-        directions = new List<Vector3>(MAX_DIRECTIONS);
+        directions = new List<Vector3>(MAX_DIRECTIONS) { new Vector3(0, 0, 0) };
         targetTileIndex = new Vector3(0, 0, 0);
         currentDirection = new Vector3(0, 0, 0);
         Color color = gameController.colors[gameController.currentLevel -1];

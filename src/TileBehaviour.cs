@@ -65,12 +65,11 @@ public class TileBehaviour : MonoBehaviour {
     void Awake()
     {
         _spriteRenderer = GetComponent<SpriteRenderer>();
+        index = new Vector2();
     }
 
     void Start()
     {
-        index = new Vector2();
-
         infectTimer = 0;
         infectSpeed = 0.035f;
 

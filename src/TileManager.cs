@@ -397,7 +397,11 @@ public class TileManager : MonoBehaviour
 
 		while(currentList.Count > 0)
 		{
-			if(currentList[0].containsEnemy != true)
+			if(currentList[0].Searched)
+			{
+				currentList.RemoveAt(0);
+			}
+			else if(currentList[0].containsEnemy != true)
 			{
 				currentList[0].Searched = true;
 
@@ -554,8 +558,8 @@ public class TileManager : MonoBehaviour
 
 	public Vector2 SpawnInsideEnemy()
 	{
-		int xIndex = Random.Range (1, levelWidth - 2);
-		int yIndex = Random.Range (1, levelHeight - 2);
+		int xIndex = Random.Range (1, levelWidth - 1);
+		int yIndex = Random.Range (1, levelHeight - 1);
 
 		TileBehaviour temp = GetTileAt(xIndex, yIndex);
 
@@ -576,8 +580,8 @@ public class TileManager : MonoBehaviour
 
 	public Vector2 SpawnOutsideEnemy()
 	{
-		int xIndex = Random.Range (1, levelWidth - 2);
-		int yIndex = Random.Range (1, levelHeight - 2);
+		int xIndex = Random.Range (1, levelWidth - 1);
+		int yIndex = Random.Range (1, levelHeight - 1);
 		
 		TileBehaviour temp = GetTileAt(xIndex, yIndex);
 		

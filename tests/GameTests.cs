@@ -49,6 +49,13 @@ public class GameTests : TestBase
         Assert.Equal("##############", rows[0]);
         Assert.Equal("@#############", rows[19]);
         Assert.All(rows.Skip(1).Take(18), row => Assert.True(row[0] == '#' && row[13] == '#' && !row.Substring(1, 12).Contains('#')));
+        Assert.Equal(new Vector2(3, 5), Get<Game>("GameController").tileManager.GetTileAt(3, 5).Index);
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Input.SetTouches(new Touch { phase = TouchPhase.Began, position = centre });
+        Do("wait 0.02");
+        Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = centre + new Vector2(300, 0) });
+        Do("wait 0.3");
+        Assert.True(Player.transform.position.x > 0.64f);
         Do("wait 60");
         Assert.Equal("InGame", Application.loadedLevelName);
         Assert.DoesNotContain("Exception", Output);
@@ -86,7 +93,7 @@ public class GameTests : TestBase
         Assert.Equal(0, Count(Show(), '+'));
         Assert.Equal(new[] { "@####", "#####", "#####", "#####" }, rows.Skip(15).Take(4).Select(r => r.Substring(0, 5)));
         Assert.Equal(16, game.NumberOfFilledTiles);
-        Assert.True(game.Score > 0);
+        Assert.Equal((int)(16 * (1 + 16f / 280 * 2)), game.Score);
         Assert.Contains("\nStatus: 7/80 %\n", Show());
         Assert.Contains("\nScore: " + game.Score + "\n", Show());
     }
@@ -170,6 +177,7 @@ public class GameTests : TestBase
         Assert.Contains(" PlayerDeath ", Sounds(dead));
         Assert.Equal(Vector3.zero, Player.transform.position);
         Assert.NotEqual(rest, Camera.main.transform.position);
+        Camera.main.GetComponent<CameraShake>().Shake(0.1f, 0.01f);
 
         // Blinking, and met by collision only for two seconds.
         Collider2D collider = GameObject.Find("Collider").GetComponent<Collider2D>();
@@ -254,6 +262,13 @@ public class GameTests : TestBase
         Do("wait 5");
         Assert.False(game.Hunger);
         Assert.False(Player.speedBoostActive);
+        Assert.Equal(10f, craig.speed);
+        game.enemyManager.frozenLength = 1f;
+        game.StartSlowDown();
+        game.StartFreeze();
+        Do("wait 2");
+        Assert.Equal(5f, craig.speed);
+        Do("wait 3.5");
         Assert.Equal(10f, craig.speed);
 
         // An enemy destroys one; left alone, one flashes out after its life time.
