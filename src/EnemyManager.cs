@@ -170,8 +170,8 @@ public class EnemyManager : MonoBehaviour {
 		enemies.Clear();
 	}
 	public void SlowDown () {
+		slowedDown = true;
 		if (!frozen) {
-			slowedDown = true;
 			for (int i = 0; i < numberOfCraigs; i++) {
 				craigs[i].GetComponent<CraigBehaviour>().speed = (craigOriginalSpeed / 2);
 			}

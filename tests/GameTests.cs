@@ -270,6 +270,14 @@ public class GameTests : TestBase
         Assert.Equal(5f, craig.speed);
         Do("wait 3.5");
         Assert.Equal(10f, craig.speed);
+        game.enemyManager.frozenLength = 5f;
+        game.StartFreeze();
+        Do("wait 1");
+        game.StartSlowDown();
+        Do("wait 4.5");
+        Assert.Equal(5f, craig.speed);
+        Do("wait 1");
+        Assert.Equal(10f, craig.speed);
 
         // An enemy destroys one; left alone, one flashes out after its life time.
         manager.SpawnFreeze();
