@@ -4,15 +4,11 @@
  * InGame.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class BackButtonManager : MonoBehaviour
 {
     public Texture2D shareImage;
     public string currentScene;
-
-    static Dictionary<string, int> sceneHeirarchy;
-
 
 
     void Awake()

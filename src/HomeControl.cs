@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class HomeControl : MonoBehaviour {
 	private RectTransform playerRect;
@@ -28,6 +27,4 @@ public class HomeControl : MonoBehaviour {
 
 		playerRect.position = new Vector3(Mathf.Clamp(playerRect.position.x, _leftScreenLocation.x, _rightScreenLocation.x), playerRect.position.y, 0);
 	}
-
-	private static Dictionary<string, int> abx;
 }
