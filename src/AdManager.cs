@@ -59,8 +59,6 @@ public class AdManager : MonoBehaviour
 	void Start () 
 	{
         UM_AdManager.Init();
-        // Passing the component keeps its whole game object alive across scene loads.
-        DontDestroyOnLoad(_instance);
         AddChartBoostEvents();
         AddUM_Events();
 

@@ -139,9 +139,6 @@ public class BevanBehaviour : MonoBehaviour {
             TileBehaviour leftOppositeBehaviour = GetTileToLeft(oppositeBehaviour, direction);
             TileBehaviour rightOppositeBehaviour = GetTileToRight(oppositeBehaviour, direction);
 
-            Vector2 tilePosition = tileManager.GetTilePositionAt(targetTileIndex);
-            Vector2 currentPosition = thisTransform.position;
-
             if ((inFrontBehaviour == null || inFrontBehaviour.currentState != TileBehaviour.FilledState.empty) &&
                 (leftBehaviour == null || leftBehaviour.currentState != TileBehaviour.FilledState.empty) &&
                 (rightBehaviour == null || rightBehaviour.currentState != TileBehaviour.FilledState.empty)) {

@@ -21,11 +21,8 @@ public class FpsCounter : MonoBehaviour
 
 	void OnGUI()
 	{
-		int w = 0;
-		int h = 0;
-
-		w = Screen.width;
-		h = Screen.height;
+		int w = Screen.width;
+		int h = Screen.height;
 		
 		GUIStyle style = new GUIStyle();
 		

@@ -47,8 +47,6 @@ public class Instructions : MonoBehaviour
 		powerUps [1].text = PlayerPrefs.GetString("SlowMotion");
 		powerUps [2].text = PlayerPrefs.GetString("Invinc");
 		powerUps [3].text = PlayerPrefs.GetString("LockEnemies");
-
-		powerUps [0].text = PlayerPrefs.GetString("LightningFast");
 	}
 
 	void Start () 

@@ -27,29 +27,29 @@ public class PowerUpManager : MonoBehaviour {
 	public void SpawnHunger () {
 		HungerBehaviour power = (HungerBehaviour)Instantiate(hunger);
 		power.transform.parent = this.transform;
-		power.transform.localPosition = (Vector3)tileManager.GetPowerUpSpawnPosition();
+		power.transform.localPosition = tileManager.GetPowerUpSpawnPosition();
 		power.lifeTime = powerUpLifeTime;
 		powerUps.Add(power.gameObject);
 	}
 	public void SpawnSpeedBoost () {
 		SpeedBoostBehaviour power = (SpeedBoostBehaviour)Instantiate(speedBoost);
 		power.transform.parent = this.transform;
-		power.transform.localPosition = (Vector3)tileManager.GetPowerUpSpawnPosition();
-		power.GetComponent<SpeedBoostBehaviour>().lifeTime = powerUpLifeTime;
+		power.transform.localPosition = tileManager.GetPowerUpSpawnPosition();
+		power.lifeTime = powerUpLifeTime;
 		powerUps.Add(power.gameObject);
 	}
 	public void SpawnSlowDown () {
 		SlowDownBehaviour power = (SlowDownBehaviour)Instantiate(slowDown);
 		power.transform.parent = this.transform;
-		power.transform.localPosition = (Vector3)tileManager.GetPowerUpSpawnPosition();
-		power.GetComponent<SlowDownBehaviour>().lifeTime = powerUpLifeTime;
+		power.transform.localPosition = tileManager.GetPowerUpSpawnPosition();
+		power.lifeTime = powerUpLifeTime;
 		powerUps.Add(power.gameObject);
 	}
 	public void SpawnFreeze () {
 		FreezeBehaviour power = (FreezeBehaviour)Instantiate(freeze);
 		power.transform.parent = this.transform;
-		power.transform.localPosition = (Vector3)tileManager.GetPowerUpSpawnPosition();
-		power.GetComponent<FreezeBehaviour>().lifeTime = powerUpLifeTime;
+		power.transform.localPosition = tileManager.GetPowerUpSpawnPosition();
+		power.lifeTime = powerUpLifeTime;
 		powerUps.Add(power.gameObject);
 	}
 	private void RemoveAllPowerUps () {

@@ -128,7 +128,7 @@ public class SettingsScreen : MonoBehaviour
 		{
 			PlayerPrefs.SetInt ("Mute",1);
 			muteSymbol.sprite = muted;
-			audioManager.GetComponent<AudioManager>().Mute(true);
+			audioManager.Mute(true);
 		}
 		else
 		{
@@ -136,7 +136,7 @@ public class SettingsScreen : MonoBehaviour
 
 			PlayerPrefs.SetInt("Mute",0);
 			muteSymbol.sprite = unmuted;
-			audioManager.GetComponent<AudioManager>().Mute(false);
+			audioManager.Mute(false);
 		}
 	}
 	#endregion

@@ -300,7 +300,7 @@ public class TileManager : MonoBehaviour
 
 		if(chosenTiles != null)
 		{
-			filledTiles = (float)chosenTiles.Count;
+			filledTiles = chosenTiles.Count;
 		}
 
 		float levelTotalTiles = levelWidth * levelHeight;
