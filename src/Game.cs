@@ -556,11 +556,11 @@ public class Game : MonoBehaviour
         
         if (Application.loadedLevelName == "InGame")
         {
-            int currentColor = (currentLevel - 1) / 1;
+            int colorIndex = currentLevel - 1;
             
-            background.color = colors[currentColor];
+            background.color = colors[colorIndex];
                 
-            tileManager.ChangeLevelColor(colors[currentColor]);
+            tileManager.ChangeLevelColor(colors[colorIndex]);
         }
         
     }

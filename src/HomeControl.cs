@@ -1,30 +1,30 @@
 using UnityEngine;
 
 public class HomeControl : MonoBehaviour {
-	private RectTransform playerRect;
+	private RectTransform layerRect;
 	private Vector2 _leftScreenLocation;
 	private Vector2 _rightScreenLocation;
 
 	void Awake () {
 		_leftScreenLocation = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*0.1f, Screen.height*(-0.1f)));
 		_rightScreenLocation = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*0.97f, Screen.height*(-0.1f)));
-		playerRect = GetComponent<RectTransform>();
+		layerRect = GetComponent<RectTransform>();
 	}
 
 	// Update is called once per frame
 	void Update () {
 		switch (gameObject.name) {
 		case "BlueAndRed":
-			playerRect.Translate(Input.acceleration.x*6*Time.deltaTime, 0, 0);
+			layerRect.Translate(Input.acceleration.x*6*Time.deltaTime, 0, 0);
 			break;
 		case "GreenAndYellow":
-			playerRect.Translate(Input.acceleration.x*4*Time.deltaTime, 0, 0);
+			layerRect.Translate(Input.acceleration.x*4*Time.deltaTime, 0, 0);
 			break;
 		case "BlocksBackground":
-			playerRect.Translate(-Input.acceleration.x*2*Time.deltaTime, 0, 0);
+			layerRect.Translate(-Input.acceleration.x*2*Time.deltaTime, 0, 0);
 			break;
 		}
 
-		playerRect.position = new Vector3(Mathf.Clamp(playerRect.position.x, _leftScreenLocation.x, _rightScreenLocation.x), playerRect.position.y, 0);
+		layerRect.position = new Vector3(Mathf.Clamp(layerRect.position.x, _leftScreenLocation.x, _rightScreenLocation.x), layerRect.position.y, 0);
 	}
 }

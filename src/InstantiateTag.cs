@@ -62,14 +62,14 @@ public class InstantiateTag : MonoBehaviour {
 
         if (GameObject.FindGameObjectWithTag("AudioManager") == null) 
 		{
-			GameObject audioManager = Instantiate (audioManagerPrefab);
+			GameObject audioManagerObject = Instantiate (audioManagerPrefab);
 
-			audioManager.transform.name = "AudioManager";
-			audioManager.GetComponent<AudioManager> ().PlayMenuMusic ();
+			audioManagerObject.transform.name = "AudioManager";
+			audioManagerObject.GetComponent<AudioManager> ().PlayMenuMusic ();
 
 			if(PlayerPrefs.GetInt("Mute") == 1)
 			{
-				audioManager.GetComponent<AudioManager>().Mute(true);
+				audioManagerObject.GetComponent<AudioManager>().Mute(true);
 			}
 		}
 		else 

@@ -129,27 +129,27 @@ public class KristiBehaviour : MonoBehaviour {
         Vector3 pos = thisTransform.position;
         Vector2 destPos = tile.transform.position;
         Vector2 position = thisTransform.position;
-        Vector2 direction2 = destPos - position;
-        direction2.Normalize();
+        Vector2 directionToTile = destPos - position;
+        directionToTile.Normalize();
         RaycastHit2D[] hit = new RaycastHit2D[5];
-        Physics2D.RaycastNonAlloc(thisTransform.position, direction2, hit, 10f);
+        Physics2D.RaycastNonAlloc(thisTransform.position, directionToTile, hit, 10f);
         for (int i = 0; i < hit.Length; i++) {
             if (hit[i].transform != null && hit[i].transform.name.Contains("Tile") &&
                 hit[i].transform.GetComponent<TileBehaviour>().currentState != TileBehaviour.FilledState.empty) {
                 Vector2 dir = direction;
-                if ((Mathf.Abs(direction2.x) > Mathf.Abs(direction2.y)) && !hitSides) {
+                if ((Mathf.Abs(directionToTile.x) > Mathf.Abs(directionToTile.y)) && !hitSides) {
                     hitSides = true;
                     dir.x = -direction.x;
-                    if (direction2.x > 0) {
+                    if (directionToTile.x > 0) {
                         pos.x = destPos.x - 0.32f - 0.29f;
                     } else {
                         pos.x = destPos.x + 0.32f + 0.29f;
                     }
                     gameController.AudioManager.PlayBounceOffWallSoundAndEffect(transform.position);
-                } else if ((Mathf.Abs(direction2.y) > Mathf.Abs(direction2.x)) && !hitTopBottom) {
+                } else if ((Mathf.Abs(directionToTile.y) > Mathf.Abs(directionToTile.x)) && !hitTopBottom) {
                     hitTopBottom = true;
                     dir.y = -direction.y;
-                    if (direction2.y > 0) {
+                    if (directionToTile.y > 0) {
                         pos.y = destPos.y - 0.32f - 0.29f;
                     } else {
                         pos.y = destPos.y + 0.32f + 0.29f;

@@ -405,9 +405,9 @@ public class TileManager : MonoBehaviour
 			{
 				currentList[0].Searched = true;
 
-				List<TileBehaviour> neighStuff = GetNeighbourTiles(currentList[0]);
+				List<TileBehaviour> neighbours = GetNeighbourTiles(currentList[0]);
 
-				foreach(TileBehaviour temp in neighStuff)
+				foreach(TileBehaviour temp in neighbours)
 				{
 					currentList.Add(temp);
 				}
