@@ -107,7 +107,7 @@ public class AdManager : MonoBehaviour
 	}
 
     #region UM_Events
-    /*This method will add all universal media events to the manager so that we get events in the particular functions that we want*/
+    /*This method will add all Ultimate Mobile events to the manager so that we get events in the particular functions that we want*/
     void AddUM_Events()
     {
         UM_AdManager.OnInterstitialLoaded += HandleOnInterstitialLoaded;
@@ -139,7 +139,7 @@ public class AdManager : MonoBehaviour
         _gameScreen.loader.SetActive(true);
     }
 
-    /* Resposible to load and show the AD from the universal media plugin. There is an 8 second timer if it succesful then the ad is shown else 
+    /* Resposible to load and show the AD from the Ultimate Mobile plugin. There is an 8 second timer if it succesful then the ad is shown else 
      * if there is failure chartboost will be used to show the ad from the chartboost side */
     IEnumerator AdTimer()
     {

@@ -209,25 +209,25 @@ public class TileManager : MonoBehaviour
 	{
 		if(tiles[(int)tileIndex.x, (int)tileIndex.y].currentState == TileBehaviour.FilledState.crossed)
 		{
-			//If we're moving down
+			//If we're moving up
 			if(currentDirection.x == 0 && currentDirection.y == 1)
 			{
 				AddTileToSideList(leftOfLineTiles, tileIndex + new Vector2(-1, 0));
 				AddTileToSideList(rightOfLineTiles, tileIndex + new Vector2(1, 0));
 			}
-			//If we're moving up
+			//If we're moving down
 			else if(currentDirection.x == 0 && currentDirection.y == -1)
 			{
 				AddTileToSideList(leftOfLineTiles, tileIndex + new Vector2(1, 0));
 				AddTileToSideList(rightOfLineTiles, tileIndex + new Vector2(-1, 0));
 			}
-			//If we're moving right
+			//If we're moving left
 			else if(currentDirection.x == -1 && currentDirection.y == 0)
 			{
 				AddTileToSideList(leftOfLineTiles, tileIndex + new Vector2(0, -1));
 				AddTileToSideList(rightOfLineTiles, tileIndex + new Vector2(0, 1));
 			}
-			//If we're moving left
+			//If we're moving right
 			else if(currentDirection.x == 1 && currentDirection.y == 0)
 			{
 				AddTileToSideList(leftOfLineTiles, tileIndex + new Vector2(0, 1));
