@@ -127,8 +127,8 @@ public class MoreGames : MonoBehaviour
     void CenterImages()
     {
         Vector3 centerOffset = new Vector3(0, 0, 0);                                                        // Create a vector3 for moving the images
-        float buttonCount = _buttonList.Count;                                                       // Get the number of buttons
-        float buttonScale = _buttonList[0].transform.localScale.x;                                   // Get the scale of the buttons
+        float buttonCount = _buttonList.Count;                                                              // Get the number of buttons
+        float buttonScale = _buttonList[0].transform.localScale.x;                                          // Get the scale of the buttons
         float buttonWidth = buttonScale * _buttonList[0].GetComponent<RectTransform>().rect.width;          // get the widht of the button
         float scrollPanelWidth = (buttonCount - 1) * offset.x + (buttonCount * buttonWidth);                // determine how wide the panel width should be based on the number of buttons and the offset between them
         float scrollViewWidth = GameObject.Find("ScrollView").GetComponent<RectTransform>().rect.width;     // Get the Width of the scroll view
